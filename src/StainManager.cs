@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no state or behaviour.
+/// </summary>
+public class StainManager : MonoBehaviour {
+
+	void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+}
