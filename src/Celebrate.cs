@@ -106,7 +106,7 @@ public class Celebrate : Singleton<Celebrate>
         if (PlayerPrefs.GetInt("PlayTimes")==0)
         {
             Debug.Log("玩任意关卡后进入小游戏");
-            SceneLoader.instance.LoadScene("收集药丸",true);
+            SceneLoader.Instance.LoadScene("收集药丸",true);
             // Set to 1 after loading, so the pill mini-game is forced only the first time.
             PlayerPrefs.SetInt("PlayTimes",1);
         }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using DG.Tweening;
 
 /// <summary>
 /// Drives one red eye: when a drop tagged "眼药水珠" touches this trigger, the eye's red overlay fades,

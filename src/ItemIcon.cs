@@ -246,10 +246,11 @@ public class ItemIcon : MonoBehaviour,UnityEngine.EventSystems.IPointerDownHandl
                         if (color.a <= 0)
                         {
                             color.a = 0;
+                            objTouch.GetComponent<SpriteRenderer>().color = color;
                             Disable();
                             SickMan.Instance.FinishedCurPhase();
                         }
-                        if (objTouch.GetComponent<SpriteRenderer>() != null)
+                        if (objTouch != null && objTouch.GetComponent<SpriteRenderer>() != null)
                         {
                             objTouch.GetComponent<SpriteRenderer>().color = color;
                         }
@@ -613,7 +614,7 @@ public class ItemIcon : MonoBehaviour,UnityEngine.EventSystems.IPointerDownHandl
                     {
                         Tips.Instance.Play(SickMan.Instance.objNose.transform.position, gameObject, 0);
                     }
-                    else if (ItemManager.Instance.illnessType == IllnessType.eyesBlur)
+                    else if (ItemManager.Instance.illnessType == IllnessType.redEyes)
                     {
                         Vector2 posLeft = SickMan.Instance.objLeftTear.transform.position;
                         Vector2 posRight = SickMan.Instance.objRightTear.transform.position;

@@ -1,0 +1,11 @@
+public enum ActionID
+{
+    openDoor,
+    closeDoor,
+    moveToDoctor,
+    findDoctor,
+    roleTalk,
+    doctorTalk,
+    doctorTalkOver,
+    waitToGame
+}

@@ -1,0 +1,26 @@
+public enum ItemType
+{
+    medicineBottle,
+    eyedrop,
+    XLight,
+    pill,
+    towel,
+    salve,
+    iceStone,
+    needle,
+    needleTub,
+    tweezers,
+    bandAid,
+    heatProbe,
+    oxygen,
+    coldStrip,
+    tissue,
+    heartMachine,
+    dripFeed,
+    redWater,
+    pimpleShot,
+    blackEyeSocket,
+    lightGun,
+    gear,
+    sample
+}

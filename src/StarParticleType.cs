@@ -1,0 +1,5 @@
+public enum StarParticleType
+{
+    big,
+    small
+}
