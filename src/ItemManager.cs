@@ -9,9 +9,6 @@ public class ItemManager : Singleton<ItemManager>
     //道具栏里所有的道具
     public ItemIcon[] itemIcons;
     public IllnessType illnessType;
-    //道具栏第一格的位置和格距
-    public Vector2 firstPos = new Vector2(-720, -430);
-    public float space = 240;
 
     //每种病的道具，按治疗顺序；下标同 IllnessType
     private static readonly ItemType[][] illnessItems =
@@ -37,7 +34,8 @@ public class ItemManager : Singleton<ItemManager>
             itemIcon.gameObject.SetActive(itemIcon.id >= 0);
             if (itemIcon.id >= 0)
             {
-                itemIcon.SetImagePos(firstPos + new Vector2(space * itemIcon.id, 0));
+                //道具栏从左往右，格距 240
+                itemIcon.SetImagePos(new Vector2(-720 + 240 * itemIcon.id, -430));
             }
         }
     }

@@ -7,8 +7,8 @@ using UnityEngine;
 public class NeedleTub : MonoBehaviour
 {
     //推针的距离和时间
-    public float pushDistance = 40;
-    public float pushTime = 1.5f;
+    private float pushDistance = 40;
+    private float pushTime = 1.5f;
     private float curTime;
     private ItemIcon itemIcon;
 

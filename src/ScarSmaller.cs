@@ -6,8 +6,8 @@ using UnityEngine;
 public class ScarSmaller : MonoBehaviour
 {
     //缩到的大小和每秒缩小的量
-    public float minScale = 0.5f;
-    public float speed = 0.5f;
+    private float minScale = 0.5f;
+    private float speed = 0.5f;
     private ItemIcon itemIcon;
     private bool isPlay;
 
