@@ -30,8 +30,7 @@ namespace UnityEngine
         public static void Destroy(Object obj, float seconds) => Host.Destroy(obj, seconds);
         public static void DestroyObject(Object obj, float seconds = 0) => Host.Destroy(obj, seconds);
         public static void DontDestroyOnLoad(Object obj) => ((obj as Component)?.gameObject ?? (GameObject)obj).transform.root.gameObject.kept = true;
-        public static T FindObjectOfType<T>() where T : Object =>
-            Host.Objects().SelectMany(go => go.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => Host.Components<T>().FirstOrDefault();
 
         public static T Instantiate<T>(T original) where T : Object
         {
