@@ -32,7 +32,7 @@ public class AutoAction : MonoBehaviour
         int index = Random.Range(0, prefSickMan.Length);
         // The chosen prefab's tag is saved so later scenes can tell which patient was picked.
         PlayerPrefs.SetString("sickManTag", prefSickMan[index].tag);
-        GameObject objSick = GameObject.Instantiate(prefSickMan[index]) as GameObject;
+        GameObject objSick = GameObject.Instantiate(prefSickMan[index]);
         objSick.transform.SetParent(objRole.transform, false);
         role = objSick.GetComponent<UnityArmatureComponent>();
 

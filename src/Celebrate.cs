@@ -61,7 +61,7 @@ public class Celebrate : Singleton<Celebrate>
         {
             if (ia.type == illnessType)
             {
-                GameObject objBone = GameObject.Instantiate(ia.prefabs[index]) as GameObject;
+                GameObject objBone = GameObject.Instantiate(ia.prefabs[index]);
                 objBone.transform.SetParent(objParent.transform, false);
                 objBone.transform.localPosition = new Vector3(-485, 0, 0);
 
@@ -75,7 +75,7 @@ public class Celebrate : Singleton<Celebrate>
                         // index is a field and is never reset, so calling Show again would read
                         // entries further along.
                         index++;
-                        objBone = GameObject.Instantiate(ia.prefabs[index]) as GameObject;
+                        objBone = GameObject.Instantiate(ia.prefabs[index]);
                         objBone.transform.SetParent(objParent.transform, false);
                         objBone.transform.localPosition = new Vector3(485, 0, 0);
                         audio = Singleton<AudioManager>.Instance.PlayVoice(ia.audioName[index]);

@@ -63,7 +63,6 @@ public class Gear : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         // The world point is scaled by 100 to match the local units of the gear's parent; the drag
         // assumes the camera and parent share that ratio.
         Vector2 pos = Camera.main.ScreenToWorldPoint(Input.mousePosition) * 100;
-        Vector3 originScreenPos = transform.localPosition;
         transform.localPosition = pos;
         Vector3 scale = transform.localScale;
         scale.x += Time.deltaTime;
@@ -124,10 +123,9 @@ public class Gear : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         // circles.
         circle2d.gameObject.SetActive(false);
         // 检测
-        Transform g2 = this.transform;
         // Expects the circles under a sibling named "触发器" of this gear's parent; every gear that
         // completes runs this check, but only when all circles are hidden does it fire.
-        Transform child = g2.parent.parent.Find("触发器");
+        Transform child = this.transform.parent.parent.Find("触发器");
         bool isOk = true;
         for (int i = 0; i < child.childCount; i++)
         {
