@@ -20,7 +20,7 @@ public class EyesWater : MonoBehaviour
     // 眼药水状态
     private EyesWaterState eyesWaterState = EyesWaterState.blank;
     // 水滴到脸上后的消除定时器
-    private Coroutine cor1;
+    private Coroutine corRemoveWaterDrop;
     // 本次是否完成
     private bool finished = false;
 
@@ -145,11 +145,11 @@ public class EyesWater : MonoBehaviour
         {
             eyesWaterState = EyesWaterState.hit;
             // A new drop restarts the 1 second window instead of stacking timers.
-            if (cor1 != null)
+            if (corRemoveWaterDrop != null)
             {
-                StopCoroutine(cor1);
+                StopCoroutine(corRemoveWaterDrop);
             }
-            cor1 = StartCoroutine(RemoveWaterDrop(1));
+            corRemoveWaterDrop = StartCoroutine(RemoveWaterDrop(1));
             DestroyObject(collider.gameObject);
         }
     }

@@ -944,17 +944,17 @@ public class ItemIcon : MonoBehaviour,UnityEngine.EventSystems.IPointerDownHandl
             }
             // The loop hides drops that are already at zero until it meets the first one still
             // visible. Only if none remain is the phase finished.
-            bool flag = true;
+            bool isAllWiped = true;
             for (int i = 0; i < SickMan.Instance.objNoseWater.Length; i++)
             {
                 if (SickMan.Instance.objNoseWater[i].transform.localScale.x > 0)
                 {
-                    flag = false;
+                    isAllWiped = false;
                     break;
                 }
                 SickMan.Instance.objNoseWater[i].SetActive(false);
             }
-            if (flag)
+            if (isAllWiped)
             {
                 Disable();
                 SickMan.Instance.FinishedCurPhase();
